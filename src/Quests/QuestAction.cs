@@ -1,0 +1,9 @@
+namespace Scripts.Quests
+{
+    public enum QuestAction
+    {
+        New,
+        Completed,
+        Check
+    }
+}

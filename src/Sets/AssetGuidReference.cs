@@ -1,0 +1,7 @@
+namespace Sets
+{
+    [System.Serializable]
+    public class AssetGuidReference
+    {
+    }
+}

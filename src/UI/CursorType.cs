@@ -1,0 +1,10 @@
+namespace Scripts.UI
+{
+    public enum CursorType
+    {
+        Normal,
+        Click,
+        Drag,
+        Invisible
+    }
+}
