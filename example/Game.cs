@@ -34,7 +34,7 @@ namespace Example
         // The current scene's objects, built anew on each load of "Game".
         public readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
         public readonly Dictionary<string, CursorHover> hovers = new Dictionary<string, CursorHover>();
-        public readonly Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D>();
+        private readonly Dictionary<string, Texture2D> textures = new Dictionary<string, Texture2D>();
         public readonly Dictionary<string, AudioSource> sources = new Dictionary<string, AudioSource>();
         public CursorGraphics cursorGraphics;
         public QuestLogView log;

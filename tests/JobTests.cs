@@ -131,7 +131,7 @@ namespace Tests
             game.Wait(15.9f);
             Assert.Equal((false, 1f, 0f), (game.content.activeSelf, game.fader.alpha, game.sources["music"].volume));
             Assert.True(game.sources["ahoj"].isPlaying && game.sources["final-music"].isPlaying);
-            Engine.Frame(Game.Step);
+            Frame();
             Assert.True(game.content.activeSelf);
             game.Wait(5);
             Assert.Equal((0f, false, true), (game.fader.alpha, game.opener.activeSelf, game.clickBlocker.blocksRaycasts));
