@@ -70,6 +70,10 @@ namespace Tests
             Assert.Equal("click", CursorName);
             Frame();
             Assert.Equal("normal", CursorName);
+            game.hovers["crate"].OnPointerEnter(pointer);
+            game.finish.RestartGame();
+            game.Wait(3.1f);
+            Assert.Null(game.mouseManager.CurrentCursorHover);
         }
 
         [Fact]

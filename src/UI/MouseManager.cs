@@ -69,7 +69,7 @@ namespace Scripts.UI
 
         public void UpdateCursorHovering()
         {
-            if (CurrentCursorHover != null && CurrentCursorHover.IsDeactivated())
+            if (CurrentCursorHover is not null && CurrentCursorHover.IsDeactivated())
                 RegisterPointerExit(CurrentCursorHover);
         }
     }
